@@ -27,7 +27,7 @@ public static class Scenes
         player.checkGround = new GameObject("checkGround").transform;
         player.checkGround.parent = body.transform;
         player.checkGround.localPosition = new Vector3(0, -0.6f, 0);
-        var buttons = body.AddComponent<Buttons>();
+        var buttons = new GameObject("Buttons").AddComponent<Buttons>();
         buttons.player = player;
         buttons.speed = player.speed;
         foreach (var field in new[] { "pauseImage", "buttonMenu", "buttonResume", "resetButton", "scoreFinal", "score" })

@@ -58,22 +58,15 @@ public class Buttons : MonoBehaviour
         Time.timeScale = 1;
     }
 
-    /// <summary>
-    /// Only moves while horizontal input is negative, so a press without a held key does nothing.
-    /// </summary>
     public void leftButton()
     {
-        if(Input.GetAxisRaw("Horizontal") < 0){
-            transform.Translate(Vector2.right * speed * Time.deltaTime);
-            transform.eulerAngles = new Vector2(0, 180);
-        }
+        player.transform.Translate(Vector2.right * speed * Time.deltaTime);
+        player.transform.eulerAngles = new Vector2(0, 180);
     }
      public void rightButton()
     {
-        if(Input.GetAxisRaw("Horizontal") > 0){
-            transform.Translate(Vector2.right * speed * Time.deltaTime);
-            transform.eulerAngles = new Vector2(0, 0);
-        }
+        player.transform.Translate(Vector2.right * speed * Time.deltaTime);
+        player.transform.eulerAngles = new Vector2(0, 0);
     }
 
 }

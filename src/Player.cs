@@ -45,14 +45,14 @@ public class Player : MonoBehaviour
 
     }
     /// <summary>
-    /// Runs even while paused, because Update is not scaled by timeScale; the Cancel check
-    /// therefore still fires.
+    /// Runs even while paused, because Update is not scaled by timeScale; Cancel pauses only
+    /// while time runs, so not on the game-over screen.
     /// </summary>
     void Update()
     {
         Movimentar();
 
-        if(Input.GetButton("Cancel"))
+        if(Input.GetButton("Cancel") && Time.timeScale > 0)
         {
             StopObjects(true);
         }

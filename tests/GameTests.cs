@@ -60,8 +60,8 @@ public class GameTests
         Step("Player.leftDirection Player.leftDirection 0");
         At(player, 0, 180);
         Step("Player.OnMouseDown Player.rightDirection Buttons.leftButton 0");
-        At(player, 0, 0);
-        Step("Horizontal=1 Buttons.rightButton 0");
+        At(player, 0.1f, 180);
+        Step("Buttons.rightButton Buttons.rightButton 0");
         At(player, 0.1f, 0);
     }
 
@@ -86,8 +86,9 @@ public class GameTests
         Shown(false, player.buttonMenu);
         UnityEngine.Object.Instantiate(Find<Respawn>().Item, player.transform.position, default);
         Step("");
-        Shown(true, player.buttonMenu, player.pauseImage, player.scoreFinal, player.resetButton);
-        Shown(false, player.score);
+        Step("Cancel");
+        Shown(true, player.gameObject, player.buttonMenu, player.pauseImage, player.scoreFinal, player.resetButton);
+        Shown(false, player.score, player.buttonResume);
         Assert.Equal(0, Time.timeScale);
         player = Load("Scene1");
         Step("Horizontal=-1 60");
