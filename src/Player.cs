@@ -24,7 +24,7 @@ public class Player : MonoBehaviour
 
     public GameObject okayButton;
 
-    Wave touchPlayer;
+    Wave wave;
 
     public GameObject resetButton;
 
